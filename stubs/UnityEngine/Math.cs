@@ -11,12 +11,10 @@ namespace UnityEngine {
             x = x_;
             y = y_;
         }
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
         public static Vector2 one { get { return new Vector2(1, 1); } }
 
         public static Vector2 operator +(Vector2 a_, Vector2 b_) { return new Vector2(a_.x + b_.x, a_.y + b_.y); }
         public static Vector2 operator -(Vector2 a_, Vector2 b_) { return new Vector2(a_.x - b_.x, a_.y - b_.y); }
-        public static Vector2 operator *(Vector2 a_, float d_) { return new Vector2(a_.x * d_, a_.y * d_); }
         public static Vector2 operator /(Vector2 a_, float d_) { return new Vector2(a_.x / d_, a_.y / d_); }
         public static implicit operator Vector2(Vector3 v_) { return new Vector2(v_.x, v_.y); }
         public static implicit operator Vector3(Vector2 v_) { return new Vector3(v_.x, v_.y, 0); }
@@ -42,7 +40,6 @@ namespace UnityEngine {
         public static Vector3 operator +(Vector3 a_, Vector3 b_) { return new Vector3(a_.x + b_.x, a_.y + b_.y, a_.z + b_.z); }
         public static Vector3 operator -(Vector3 a_, Vector3 b_) { return new Vector3(a_.x - b_.x, a_.y - b_.y, a_.z - b_.z); }
         public static Vector3 operator *(Vector3 a_, float d_) { return new Vector3(a_.x * d_, a_.y * d_, a_.z * d_); }
-        public static Vector3 operator *(float d_, Vector3 a_) { return a_ * d_; }
         public static Vector3 operator /(Vector3 a_, float d_) { return new Vector3(a_.x / d_, a_.y / d_, a_.z / d_); }
     }
 

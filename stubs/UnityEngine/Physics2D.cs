@@ -5,12 +5,11 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
-    public class Collider2D : Behaviour {
+    public abstract class Collider2D : Behaviour {
         public bool isTrigger;
-        public Vector2 offset;
 
-        internal virtual Vector2 extents { get { return Vector2.zero; } }
-        internal Vector2 centre { get { return (Vector2)transform.position + offset; } }
+        internal abstract Vector2 extents { get; }
+        internal Vector2 centre { get { return transform.position; } }
 
         /// <summary>
         /// The two boxes overlap; boxes that only share an edge don't.
@@ -30,7 +29,6 @@ namespace UnityEngine {
 
     public struct RaycastHit2D {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
     }
 
@@ -53,7 +51,7 @@ namespace UnityEngine {
                 if(Slab(origin_.x, direction_.x, collider.centre.x, collider.extents.x, ref enter, ref exit)
                    && Slab(origin_.y, direction_.y, collider.centre.y, collider.extents.y, ref enter, ref exit)
                    && enter < exit && (nearest.collider == null || enter < nearest.distance)) {
-                    nearest = new RaycastHit2D { collider = collider, point = origin_ + direction_ * enter, distance = enter };
+                    nearest = new RaycastHit2D { collider = collider, distance = enter };
                 }
             }
             return nearest;
