@@ -46,14 +46,14 @@ public class BoardTests : SceneTest {
     [Fact]
     public void HarbourMustTouchThePortOrAPlacedHarbourThatReachesIt() {
         Program.Perform("place Harbour1 1 4");
-        Program.Perform("place Harbour2 3 4");
-        Assert.True(Find<PortPiece>("Harbour2").m_set);
-        Assert.False(WarningShown());
-
         Program.Perform("place Harbour3 6 0");
         Assert.False(Find<PortPiece>("Harbour3").m_set);
         Assert.Equal(Color.red, ColourOf("Harbour3"));
         Assert.True(WarningShown());
+
+        Program.Perform("place Harbour2 3 4");
+        Assert.True(Find<PortPiece>("Harbour2").m_set);
+        Assert.False(WarningShown());
     }
 
     [Fact]
