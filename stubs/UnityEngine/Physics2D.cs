@@ -75,8 +75,9 @@ namespace UnityEngine {
 
         /// <summary>
         /// Compares the overlapping pairs with the last step's: exits for pairs that ended, enters for
-        /// new pairs, then stays for every pair, each sent to the scripts on both colliders' objects.
-        /// A parent's and its child's colliders are one body and don't report each other.
+        /// new pairs, then stays for every pair, each sent to the scripts on both colliders' objects,
+        /// pairs in the order the colliders were made. A parent's and its child's colliders are one
+        /// body and don't report each other.
         /// </summary>
         internal static void Step() {
             List<Collider2D> live = Live();
