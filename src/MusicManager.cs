@@ -51,11 +51,11 @@ public class MusicManager : MonoBehaviour {
 
     public void PauseMusic() {
         m_audio.Pause();
-        if(m_button) m_button.ChangeSprite(true);
+        if(m_button) m_button.ChangeSprite(false);
     }
     public void ResumeMusic() {
         m_audio.UnPause();
-        if(m_button) m_button.ChangeSprite(false);
+        if(m_button) m_button.ChangeSprite(true);
     }
     public void StopMusic() {
         m_audio.Stop();

@@ -41,7 +41,7 @@ public class Port : MonoBehaviour {
 
     /// <summary>
     /// Recounts both totals from m_connections, then gives each expansion the open fraction. With 4
-    /// lanes and 1 disabled, each expansion gets 0.75.
+    /// lanes and 1 disabled, each expansion gets 0.75; a port with no lanes keeps full points.
     /// </summary>
     public void ReduceExpansions() {
         m_lanes = m_connections.Count;            
@@ -53,7 +53,7 @@ public class Port : MonoBehaviour {
         }
         
         foreach(PortPiece expansion in m_expansions) {
-            expansion.ReducePoints(1 - ((float)m_disabledLanes / (float)m_lanes));
+            expansion.ReducePoints(m_lanes == 0 ? 1 : 1 - ((float)m_disabledLanes / (float)m_lanes));
         }
     }
     /// <summary>

@@ -64,12 +64,12 @@ public class PortPiece : GamePiece {
             }
         }
         m_piecePlace.RemoveExpansion(this);
-        m_expansions.Clear();
         m_portTouching = false;
 
         foreach(PortPiece expansion in m_expansions) {
             expansion.m_expansions.Remove(this);
         }
+        m_expansions.Clear();
         foreach(Port port in m_ports) {
             port.RemoveExpansion(this);
             foreach(PortPiece dependent in m_dependencies) {

@@ -139,6 +139,18 @@ public class BoardTests : SceneTest {
     }
 
     [Fact]
+    public void HarbourAtAPortWithNoLanesKeepsItsFullPoints() {
+        GameObject lone = new GameObject("Lone port");
+        lone.transform.position = Scene.TilePosition(0, 0.5f);
+        lone.layer = Scene.PortLayer;
+        lone.AddComponent<BoxCollider2D>().size = new Vector2(1, 2);
+        lone.AddComponent<Port>().m_occupiedCells = new Coordinate[] { new Coordinate { x = 0, y = 0 }, new Coordinate { x = 0, y = 1 } };
+        Program.Perform("place Harbour1 1 0");
+        Assert.Equal(0, lone.GetComponent<Port>().m_lanes);
+        Assert.Equal(4, PositiveScore("Harbour1"));
+    }
+
+    [Fact]
     public void ResetPutsAPieceBackWhereItStarted() {
         Vector3 start = Find<Transform>("Mine").position;
         Program.Perform("place Mine 5 7");
