@@ -157,7 +157,6 @@ public class GamePiece : MonoBehaviour {
     public virtual void UnsetPiece() {
         if(!m_follow && m_piecePlace.m_currentPiece == this && !m_intersecting) {
             m_cameraController.m_frozen = false;
-            var currentPos = gameObject.transform.position; 
             if(m_piecePlace.m_currentTile != null && m_getterCollider.IsTouching(m_piecePlace.m_currentTile.GetComponent<Collider2D>())) {
                 var coord = m_piecePlace.m_currentTile.GetCoordinate();
                 m_coord = coord;
