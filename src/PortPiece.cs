@@ -165,7 +165,7 @@ public class PortPiece : GamePiece {
         
         foreach(Ray ray in m_rays) {
             RaycastHit2D hit = Raycaster.SendRaycast(ray, 0.5f, m_portMask, Color.red); 
-            if(hit.collider != null && hit.collider != null) {
+            if(hit.collider != null) {
                 m_portTouching = true;
                 return hit.collider.gameObject.GetComponent<Port>();              
             }

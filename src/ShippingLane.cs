@@ -80,7 +80,7 @@ public class ShippingLane : MonoBehaviour {
         
         foreach(Ray ray in rays) {
             RaycastHit2D hit = Raycaster.SendRaycast(ray, 0.5f, m_portMask, Color.red);
-            if(hit.collider != null && hit.collider != null) {
+            if(hit.collider != null) {
 
                 return hit.collider.gameObject.GetComponent<Port>();              
             }
