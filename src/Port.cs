@@ -53,7 +53,7 @@ public class Port : MonoBehaviour {
         }
         
         foreach(PortPiece expansion in m_expansions) {
-            expansion.ReducePoints(m_lanes == 0 ? 1 : 1 - ((float)m_disabledLanes / (float)m_lanes));
+            expansion.ReducePoints(m_lanes == 0 ? 1 : 1 - (float)m_disabledLanes / m_lanes);
         }
     }
     /// <summary>

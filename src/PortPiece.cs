@@ -34,7 +34,7 @@ public class PortPiece : GamePiece {
         base.GetScore();
         if(m_set) {
             // The cast truncates, so 7 points at 0.75 give 5.
-            m_positiveScore = (int)((float)m_positiveScore * m_pointReduction);
+            m_positiveScore = (int)(m_positiveScore * m_pointReduction);
         }
     }
 
