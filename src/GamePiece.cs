@@ -67,9 +67,9 @@ public class GamePiece : MonoBehaviour {
         return m_negativeScore;
     }
     /// <summary>
-    /// Sums over the 2x2 footprint, so m_coord.x + 1 and m_coord.y + 1 must be inside m_tiles. Type
-    /// 0 scores port expansion, any other type scores mineral extraction. Food 2 and tourism 1 on
-    /// all four tiles gives a negative score of -12.
+    /// Sums over the 2x2 footprint, so m_coord.x + 1 and m_coord.y + 1 must be inside m_tiles. A
+    /// Port piece scores port expansion, any other type scores mineral extraction. Food 2 and
+    /// tourism 1 on all four tiles gives a negative score of -12.
     /// </summary>
     public virtual void GetScore() {
         m_positiveScore = 0;
@@ -84,7 +84,7 @@ public class GamePiece : MonoBehaviour {
             tiles.Add(m_gridManager.m_tiles[m_coord.x + 1, m_coord.y + 1]);
             
             foreach(GameTile tile in tiles) {
-                m_positiveScore += tile.GetScore(m_pieceType == 0 ? MapMode.PortExpansion : MapMode.MineralExtraction);
+                m_positiveScore += tile.GetScore(m_pieceType == PieceType.Port ? MapMode.PortExpansion : MapMode.MineralExtraction);
                 m_negativeScore -= tile.GetScore(MapMode.FoodSecurity);
                 m_negativeScore -= tile.GetScore(MapMode.TourismPotential);
             }
